@@ -50,7 +50,8 @@ public static class Program {
             script.vel_input = 0.5f;
             script.gravity = 0.1f;
             script.camera = camera;
-            script.td = new TerrainData { size = new Vector3(1000, 600, 1000) };
+            // Flat up to z = 0, then rising 600 over 500: about 50 degrees.
+            script.td = new TerrainData { size = new Vector3(1000, 600, 1000), heights = new float[,] { { 0, 0 }, { 0, 0 }, { 1, 1 } } };
             Follow(penguin, camera);
         } else if (scene == "callbacks") {
             Make("SilverBack", 0, 0, 0).AddComponent<SilverBackProgrammingTest>();

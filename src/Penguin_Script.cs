@@ -58,6 +58,7 @@ public class Penguin_Script: MonoBehaviour {
         // With a terrain 1000 wide, x = 0 gives (0 + 500) / 1000 = 0.5.
         normalized_x = ((transform.position.x + 500) / td.size.x);
         normalized_z = ((transform.position.z + 500) / td.size.z);
+        slope_at_curr_position = td.GetSteepness(normalized_x, normalized_z);
 
         //This is using a ray cast from the players' position in the downward direction to check if they are on the ground
         grounded = Physics.Raycast(transform.position, Vector3.down, GetComponent<Collider>().bounds.extents.y + 0.25f);

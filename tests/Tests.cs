@@ -79,6 +79,17 @@ public class Tests {
     }
 
     [Fact]
+    public void PenguinStopsSlidingOnTheSteepSlope() {
+        Program.Build("penguin");
+        Run("w", 39, "Penguin");
+        Pace("w,space");
+        Assert.Equal(1.1f, Pace("w"), 3);
+        Run("w", 80, "Penguin");
+        Assert.Equal(0.5f, Pace("w,space"), 3);
+        Assert.Equal(0.5f, Pace("w"), 3);
+    }
+
+    [Fact]
     public void CallbacksLogInTheEnginesOrder() {
         Program.Build("callbacks");
         Run("", 2499, "SilverBack");

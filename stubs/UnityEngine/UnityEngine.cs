@@ -108,6 +108,15 @@ namespace UnityEngine {
 
     public class TerrainData {
         public Vector3 size;
+        // Rows along z by columns along x, each 0 to 1 of size.y, from the terrain's corner.
+        public float[,] heights;
+        public float GetSteepness(float x, float y) {
+            int rows = heights.GetLength(0) - 1, columns = heights.GetLength(1) - 1;
+            int row = Math.Clamp((int)(y * rows), 0, rows - 1), column = Math.Clamp((int)(x * columns), 0, columns - 1);
+            float alongX = (heights[row, column + 1] - heights[row, column]) * size.y * columns / size.x;
+            float alongZ = (heights[row + 1, column] - heights[row, column]) * size.y * rows / size.z;
+            return MathF.Atan(MathF.Sqrt(alongX * alongX + alongZ * alongZ)) * 180 / MathF.PI;
+        }
     }
 
     public struct Bounds {
