@@ -72,8 +72,8 @@ public class Penguin_Script: MonoBehaviour {
 
         // rotating all of the player's components to line up with
         // the camera's actual y-wise rotation.
-        gameObject.transform.Rotate(
-            0f, camera.transform.eulerAngles.y, 0f, Space.Self
+        gameObject.transform.eulerAngles = new Vector3(
+            0f, camera.transform.eulerAngles.y, 0f
         );
 
         // wasd movement;
@@ -138,11 +138,11 @@ public class Penguin_Script: MonoBehaviour {
     }
 
     /// <summary>
-    /// Runs after Update, so its turn is applied after the one made there.
+    /// Runs after Update, so its facing replaces the one set there.
     /// </summary>
     private void LateUpdate() {
         Debug.Log("running LateUpdate");
-        gameObject.transform.Rotate(
+        gameObject.transform.eulerAngles = new Vector3(
             0f, camera.transform.eulerAngles.y - 180f, 0f
         );
     }

@@ -57,6 +57,9 @@ public class Tests {
         Program.Build("penguin");
         Assert.Equal(new Vector3(0, 0.5f, -99), Run("w", 2, "Penguin"));
         Assert.Equal(new Vector3(0, 0.5f, -99), Run("", 2, "Penguin"));
+        Run("Mouse X=15", 1, "Penguin");
+        Run("", 2, "Penguin");
+        Assert.Equal(210, Find("Penguin").eulerAngles.y, 3);
     }
 
     static float Pace(string line) {

@@ -38,6 +38,7 @@ namespace UnityEngine {
                 Vector3 f = forward, r = right, u = Turn(Vector3.up, rotation);
                 return new Vector3(Degrees(Math.Asin(Math.Clamp(-f.y, -1, 1))), Degrees(Math.Atan2(f.x, f.z)), Degrees(Math.Atan2(r.y, u.y)));
             }
+            set { rotation = Quaternion.Identity; Rotate(value.x, value.y, value.z); }
         }
         public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) {
             Quaternion turn = Quaternion.CreateFromYawPitchRoll(Radians(y), Radians(x), Radians(z));
