@@ -27,7 +27,7 @@ public static class Program {
     // Builds the scene of that name and starts it; false when there is none.
     public static bool Build(string scene) {
         GameObject.scene.Clear();
-        Time.fixedDeltaTime = 0.02f;
+        Time.fixedDeltaTime = Time.deltaTime = 0.02f;
         unsimulated = 0;
         GameObject camera = Make("Main Camera", 0, 1, -5);
         if (scene == "sphere") {
@@ -47,8 +47,8 @@ public static class Program {
             animator.SetInteger("Walking", 1);
             animator.SetInteger("Sliding", 1);
             Penguin_Script script = penguin.AddComponent<Penguin_Script>();
-            script.vel_input = 0.5f;
-            script.gravity = 0.1f;
+            script.vel_input = 25;
+            script.gravity = 5;
             script.camera = camera;
             // Flat up to z = 0, then rising 600 over 500: about 50 degrees.
             script.td = new TerrainData { size = new Vector3(1000, 600, 1000), heights = new float[,] { { 0, 0 }, { 0, 0 }, { 1, 1 } } };
@@ -62,7 +62,7 @@ public static class Program {
         return true;
     }
 
-    // One frame of 0.02 s holding what the line lists: key names and NAME=VALUE axes, comma-separated.
+    // One frame of Time.deltaTime holding what the line lists: key names and NAME=VALUE axes, comma-separated.
     public static void Frame(string line) {
         Input.keys.Clear();
         Input.axes.Clear();
@@ -71,7 +71,7 @@ public static class Program {
             if (axis.Length == 2) Input.axes[axis[0].Trim()] = float.Parse(axis[1], CultureInfo.InvariantCulture);
             else Input.keys.Add(held);
         }
-        for (unsimulated += 0.02m; unsimulated >= (decimal)Time.fixedDeltaTime; unsimulated -= (decimal)Time.fixedDeltaTime) {
+        for (unsimulated += (decimal)Time.deltaTime; unsimulated >= (decimal)Time.fixedDeltaTime; unsimulated -= (decimal)Time.fixedDeltaTime) {
             Send("FixedUpdate");
             Physics.Simulate(Time.fixedDeltaTime);
         }

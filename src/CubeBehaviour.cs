@@ -28,11 +28,9 @@ public class CubeBehaviour: MonoBehaviour {
     /// <summary>
     /// Forces follow the camera's axes, so looking down tilts forward force into the ground.
     /// </summary>
-    void Update() {
+    void FixedUpdate() {
         // the direction that we move in is the direction that the camera is currently facing
         if( Input.GetKey("w") ) {
-            // Force is added once per rendered frame, so the push adds up faster at higher frame
-            // rates.
             rigid_b.AddForce( camera.transform.forward * vel );
         }
         if( Input.GetKey("s") ) {

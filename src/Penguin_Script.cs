@@ -118,7 +118,7 @@ public class Penguin_Script: MonoBehaviour {
         }
 
         // moving the actual character controller / character
-        char_cont.Move(to_move);
+        char_cont.Move(to_move * Time.deltaTime);
         // gravity is taken care of by to_move being instantiated to (0, -gravity, 0) every frame
     }
     private void Awake() {

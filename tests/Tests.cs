@@ -24,6 +24,9 @@ public class Tests {
         Assert.True(pushed.z > 0 && pushed.x == 0);
         Assert.Equal(pushed, Find("Camera_Pivot").position);
         Program.Build("sphere");
+        Time.deltaTime = 0.01f;
+        Assert.Equal(pushed, Run("w", 4));
+        Program.Build("sphere");
         pushed = Run("d", 2);
         Assert.True(pushed.x > 0 && pushed.z == 0);
         Program.Build("sphere");
@@ -60,6 +63,9 @@ public class Tests {
         Run("Mouse X=15", 1, "Penguin");
         Run("", 2, "Penguin");
         Assert.Equal(210, Find("Penguin").eulerAngles.y, 3);
+        Program.Build("penguin");
+        Time.deltaTime = 0.01f;
+        Assert.Equal(new Vector3(0, 0.5f, -99), Run("w", 4, "Penguin"));
     }
 
     static float Pace(string line) {

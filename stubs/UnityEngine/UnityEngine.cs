@@ -90,7 +90,7 @@ namespace UnityEngine {
     }
 
     public static class Time {
-        public static float fixedDeltaTime = 0.02f;
+        public static float deltaTime = 0.02f, fixedDeltaTime = 0.02f;
     }
 
     public static class Input {
