@@ -54,7 +54,7 @@ public static class Program {
             script.td = new TerrainData { size = new Vector3(1000, 600, 1000), heights = new float[,] { { 0, 0 }, { 0, 0 }, { 1, 1 } } };
             Follow(penguin, camera);
         } else if (scene == "callbacks") {
-            Make("SilverBack", 0, 0, 0).AddComponent<SilverBackProgrammingTest>();
+            Make("SilverBack", 0, 0, 0).AddComponent<SilverbackProgrammingTest>();
         } else return false;
         Send("Awake");
         Send("OnEnable");

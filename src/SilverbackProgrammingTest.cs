@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Only logs when each engine callback runs.
 /// </summary>
-public class SilverBackProgrammingTest: MonoBehaviour {
+public class SilverbackProgrammingTest: MonoBehaviour {
 
     void Start() {
         // Makes the fixed step 50 seconds, so FixedUpdate logs show up only rarely.
