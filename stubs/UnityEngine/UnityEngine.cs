@@ -8,7 +8,6 @@ using Quaternion = System.Numerics.Quaternion;
 using Vector = System.Numerics.Vector3;
 
 namespace UnityEngine {
-    public enum Space { World, Self }
     public enum KeyCode { Space = 32 }
 
     public struct Vector3 {
@@ -38,11 +37,7 @@ namespace UnityEngine {
                 Vector3 f = forward, r = right, u = Turn(Vector3.up, rotation);
                 return new Vector3(Degrees(Math.Asin(Math.Clamp(-f.y, -1, 1))), Degrees(Math.Atan2(f.x, f.z)), Degrees(Math.Atan2(r.y, u.y)));
             }
-            set { rotation = Quaternion.Identity; Rotate(value.x, value.y, value.z); }
-        }
-        public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) {
-            Quaternion turn = Quaternion.CreateFromYawPitchRoll(Radians(y), Radians(x), Radians(z));
-            rotation = relativeTo == Space.Self ? rotation * turn : turn * rotation;
+            set => rotation = Quaternion.CreateFromYawPitchRoll(Radians(value.y), Radians(value.x), Radians(value.z));
         }
         public void RotateAround(Vector3 point, Vector3 axis, float angle) {
             Quaternion turn = Quaternion.CreateFromAxisAngle(axis.Numeric, Radians(angle));
