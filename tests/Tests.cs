@@ -1,4 +1,4 @@
-// The jobs, run through the example's scenes and frames; one class, as the stand-in's statics are shared.
+// What each script does, run through the example's scenes and frames; one class, as the stand-in's statics are shared.
 using System;
 using System.IO;
 using System.Linq;
